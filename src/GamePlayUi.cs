@@ -224,8 +224,8 @@ public class GamePlayUi : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Always adds 500 coins. The unlock key LevelInfo&lt;n&gt; is written only when the selected
-	/// level equals LevelInfo. On level 10 with fewer than 50 points, only the message changes.
+	/// Always adds 500 coins. Only when the selected level equals LevelInfo, LevelInfo advances by one
+	/// and its unlock key LevelInfo&lt;n+1&gt; is set. On level 10 with fewer than 50 points, only the message changes.
 	/// </summary>
 	public void LevelComplete()
 	{
@@ -238,7 +238,8 @@ public class GamePlayUi : MonoBehaviour {
 			{
 				LevelComleteTExt.text = "You have    " + PlayerPrefs.GetInt("DrivingPoints") + "/100   Driving Points which are not enough to be a good driver. Try Again";
 			}
-			PlayerPrefs.SetInt("LevelInfo" + PlayerPrefs.GetInt("LevelSelected"),1);
+			PlayerPrefs.SetInt("LevelInfo",PlayerPrefs.GetInt("LevelInfo") + 1);
+			PlayerPrefs.SetInt("LevelInfo" + PlayerPrefs.GetInt("LevelInfo"),1);
 		}
 
 		// Invoke runs on scaled time, so the 2-second delay assumes the time scale is 1.
@@ -296,6 +297,16 @@ public class GamePlayUi : MonoBehaviour {
 			EngineOn = false;
 			EngineStartButton.GetComponent<Image>().sprite = engineoffimage;
 		}
+	}
+
+	public void RightIndicatorPressed()
+	{
+		RightIndicator_On = !RightIndicator_On;
+	}
+
+	public void LeftIndicatorPressed()
+	{
+		LeftIndicator_On = !LeftIndicator_On;
 	}
 
 	public void RacePressed()
