@@ -13,6 +13,14 @@ public class DrivingTests : GameTest
 
     static int Points => PlayerPrefs.GetInt("DrivingPoints");
 
+    // A rule's verdict: a foul costs 5 of the 100 points and shows its foul text, else its praise text shows.
+    static void AssertJudged(bool foul, Text foulText, Text praiseText)
+    {
+        Assert.Equal(foul ? 95 : 100, Points);
+        Assert.Equal(foul, foulText.gameObject.activeSelf);
+        Assert.Equal(!foul, praiseText.gameObject.activeSelf);
+    }
+
     [Fact]
     public void LevelStartsFrozenWithTheChosenCarAtTheSpawnPoint()
     {
@@ -37,9 +45,9 @@ public class DrivingTests : GameTest
     }
 
     [Theory]
-    [InlineData(false, 95)]
-    [InlineData(true, 100)]
-    public void SeatbeltIsJudgedOnceWhenTheRunningCarFirstPassesFive(bool belt, int points)
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SeatbeltIsJudgedOnceWhenTheRunningCarFirstPassesFive(bool belt)
     {
         var ui = GamePlay(1);
         ui.OkPressed();
@@ -52,9 +60,7 @@ public class DrivingTests : GameTest
         Drive(ui, 6);
         ui.SeatBeltPressed();
         Drive(ui, 30);
-        Assert.Equal(points, Points);
-        Assert.Equal(!belt, ui.SeatBelt_FoulText.gameObject.activeSelf);
-        Assert.Equal(belt, ui.SeatBelt_AppreciateText.gameObject.activeSelf);
+        AssertJudged(!belt, ui.SeatBelt_FoulText, ui.SeatBelt_AppreciateText);
     }
 
     [Theory]
@@ -69,9 +75,7 @@ public class DrivingTests : GameTest
         Enter(Zone("SpeedChecker"), ui.Current_car);
         Car(ui).speed = exit;
         Exit(Zone("SlowPole"), ui.Current_car);
-        Assert.Equal(foul ? 95 : 100, Points);
-        Assert.Equal(foul, ui.Slow_FoulText.gameObject.activeSelf);
-        Assert.Equal(!foul, ui.Slow_AppreciateText.gameObject.activeSelf);
+        AssertJudged(foul, ui.Slow_FoulText, ui.Slow_AppreciateText);
         Assert.Equal(!foul, ui.Go_Slow);
     }
 
@@ -89,9 +93,7 @@ public class DrivingTests : GameTest
         Exit(stop, ui.Current_car);
         Drive(ui, 0);
         Assert.Equal(!foul, ui.StopSign);
-        Assert.Equal(foul ? 95 : 100, Points);
-        Assert.Equal(foul, ui.Stop_FoulText.gameObject.activeSelf);
-        Assert.Equal(!foul, ui.Stop_AppreciateText.gameObject.activeSelf);
+        AssertJudged(foul, ui.Stop_FoulText, ui.Stop_AppreciateText);
     }
 
     [Theory]
@@ -107,9 +109,7 @@ public class DrivingTests : GameTest
         Drive(ui, speed);
         Exit(limit, ui.Current_car);
         Assert.Equal(foul, ui.SpeedLimitBool);
-        Assert.Equal(foul ? 95 : 100, Points);
-        Assert.Equal(foul, ui.SpeedLimit_FoulText.gameObject.activeSelf);
-        Assert.Equal(!foul, ui.SpeedLimit_AppreciateText.gameObject.activeSelf);
+        AssertJudged(foul, ui.SpeedLimit_FoulText, ui.SpeedLimit_AppreciateText);
     }
 
     [Theory]
@@ -124,9 +124,7 @@ public class DrivingTests : GameTest
         Enter(Zone("LaneChangerExit"), ui.Current_car);
         bool foul = laneChanges > 0;
         Assert.Equal(foul, ui.LaneChanger_bool);
-        Assert.Equal(foul ? 95 : 100, Points);
-        Assert.Equal(foul, ui.LaneChanger_FoulText.gameObject.activeSelf);
-        Assert.Equal(!foul, ui.LaneChanger_AppreciateText.gameObject.activeSelf);
+        AssertJudged(foul, ui.LaneChanger_FoulText, ui.LaneChanger_AppreciateText);
     }
 
     [Fact]
@@ -167,9 +165,7 @@ public class DrivingTests : GameTest
             typeof(GamePlayUi).GetMethod(handler).Invoke(ui, null);
         Drive(ui, 10);
         Exit(zone, ui.Current_car);
-        Assert.Equal(praised, ui.Indicator_AppreciateText.gameObject.activeSelf);
-        Assert.Equal(!praised, ui.Indicator_FoulText.gameObject.activeSelf);
-        Assert.Equal(praised ? 100 : 95, Points);
+        AssertJudged(!praised, ui.Indicator_FoulText, ui.Indicator_AppreciateText);
     }
 
     [Fact]
