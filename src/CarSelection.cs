@@ -91,13 +91,13 @@ public class CarSelection : MonoBehaviour
         // without any event.
         CoinsText.text = PlayerPrefs.GetInt("CoinsEarned").ToString();
         Debug.Log(i + "pakro");
-        // Only indices 1 and 2 have a price, and every other index shows "Free".
+        // Index 1 shows the first price, every later index the second, and the first car "Free".
         if (i == 1)
         {
             CarPrice.text = BuyableCarPrice1.ToString();
            
         }
-        else if (i == 2)
+        else if (i >= 2)
         {
             CarPrice.text = BuyableCarPrice2.ToString();
            

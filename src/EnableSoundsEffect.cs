@@ -9,14 +9,14 @@ public class EnableSoundsEffect : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if(other.gameObject.transform.parent.tag=="Player")
+        if(other.gameObject.transform.parent != null && other.gameObject.transform.parent.tag=="Player")
         {
             audiosourceObject.enabled = true;
         }
     }
     private void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.transform.parent.tag == "Player")
+        if (other.gameObject.transform.parent != null && other.gameObject.transform.parent.tag == "Player")
         {
             audiosourceObject.enabled = false;
         }

@@ -49,7 +49,7 @@ public class TimeManager : MonoBehaviour {
 		}
 
 		// The leading "0" assumes Minute is below 10.
-		if(Seconds < 10)
+		if(Seconds < 9.5f)
 			gp_ui.TimerText.text = "0" + Minute + " : 0" + Seconds.ToString("F0");
 		else
 			gp_ui.TimerText.text = "0" + Minute + " : " + Seconds.ToString("F0");

@@ -4,15 +4,15 @@ using Xunit;
 
 public class GarageTests : GameTest
 {
-    // Three cars: vehicle_1 to vehicle_3, earned-coin prices 100, 200 and 300.
-    static CarSelection Garage()
+    // Cars vehicle_1, vehicle_2 and so on, three unless asked, earned-coin prices 100, 200, 300 and on.
+    static CarSelection Garage(int count = 3)
     {
         Make<SoundManager>();
         var garage = Make<CarSelection>();
         garage.BuyableCarPrice1 = 300;
         garage.BuyableCarPrice2 = 500;
-        garage.cars = Enumerable.Range(1, 3).Select(i => Hidden("vehicle_" + i)).ToArray();
-        for (int i = 0; i < 3; i++)
+        garage.cars = Enumerable.Range(1, count).Select(i => Hidden("vehicle_" + i)).ToArray();
+        for (int i = 0; i < count; i++)
         {
             garage.cars[i].tag = "Player";
             garage.cars[i].AddComponent<Collider>();
@@ -25,15 +25,15 @@ public class GarageTests : GameTest
     [Fact]
     public void BrowsingWrapsAroundAndShowsEachCarsLockAndPrice()
     {
-        var garage = Garage();
+        var garage = Garage(4);
         Assert.True(garage.cars[0].activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("vehicle_1"));
         Assert.Equal("Free", garage.CarPrice.text);
         garage.cars[0].transform.localPosition = new Vector3(1, 0, 0);
         garage.LeftPressed();
-        Assert.Equal(2, garage.i);
+        Assert.Equal(3, garage.i);
         Assert.False(garage.cars[0].activeSelf);
-        Assert.True(garage.cars[2].activeSelf);
+        Assert.True(garage.cars[3].activeSelf);
         Assert.Equal(Vector3.zero, garage.cars[0].transform.localPosition);
         Assert.False(garage.Selectbtn.interactable);
         Assert.True(garage.unlockcar.activeSelf);
