@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 /// <summary>
 /// Level countdown. Minute and Seconds are set in the Inspector, and reaching zero fails the level
@@ -8,7 +9,8 @@ public class TimeManager : MonoBehaviour {
 
 	public int Minute;
 	public float Seconds = 59;
-	public bool a;
+	[FormerlySerializedAs("a")]
+	public bool TimerStopped;
 	public bool TimerBool;
 
 	private GamePlayUi gp_ui;
@@ -22,7 +24,7 @@ public class TimeManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if(!a)
+		if(!TimerStopped)
 		GameTimer();
 	}
 
@@ -41,10 +43,10 @@ public class TimeManager : MonoBehaviour {
 			Seconds = 59;
 			
 		}
-		else if(Seconds < 0 && Minute == 0 && !a)
+		else if(Seconds < 0 && Minute == 0 && !TimerStopped)
 		{
-			// a stops the countdown, so LevelFail is called only once.
-			a = true;
+			// TimerStopped stops the countdown, so LevelFail is called only once.
+			TimerStopped = true;
 			gp_ui.LevelFail();
 		}
 

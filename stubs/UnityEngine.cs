@@ -318,6 +318,18 @@ namespace UnityEngine
     }
 }
 
+namespace UnityEngine.Serialization
+{
+    // Keeps the value that a scene stored under the field's old name.
+    [AttributeUsage(AttributeTargets.Field)]
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+        }
+    }
+}
+
 namespace UnityEngine.UI
 {
     public class Text : Behaviour
