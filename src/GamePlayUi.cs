@@ -75,8 +75,6 @@ public class GamePlayUi : MonoBehaviour {
 	public Sprite engineoffimage;
 	public Sprite engineonimage;
 
-	private string lvlname;
-
 	void  Start () {
 
 		// A missing key reads as 0, so the intro panel shows on the first three loads (counter 0,
@@ -181,10 +179,9 @@ public class GamePlayUi : MonoBehaviour {
 	{
 		if(PlayerPrefs.GetInt("Lives") > 0)
 		{
-			lvlname = Application.loadedLevelName;
 			loadingImage.gameObject.SetActive(true);
 			Time.timeScale = 1;
-			SceneManager.LoadScene(lvlname);
+			SceneManager.LoadScene(Application.loadedLevelName);
 		}
 		else
 		{
